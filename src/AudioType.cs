@@ -1,0 +1,1 @@
+public enum AudioType { BGM, CheerLoop, Countdown, Game_Start };

@@ -1,0 +1,4 @@
+namespace Common.Signal {
+	public interface ISignalParameters {
+	}
+}
