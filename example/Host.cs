@@ -98,7 +98,6 @@ public static class Host {
 	public static string Run (string line) {
 		string[] words = line.Split (' ', 2);
 		string argument = words.Length > 1 ? words[1] : "";
-		MethodInfo click = typeof (UIManager).GetMethod ("OnClick" + argument);
 		switch (words[0]) {
 		case "wait":
 			for (int frame = (int)Math.Round (float.Parse (argument, CultureInfo.InvariantCulture) * 10); frame > 0; frame--)
@@ -122,7 +121,7 @@ public static class Host {
 			MonoBehaviour.Frame (0.1f);
 			Input.down = KeyCode.None;
 			break;
-		case "click" when click != null:
+		case "click" when typeof (UIManager).GetMethod ("OnClick" + argument) is MethodInfo click:
 			click.Invoke (ui, null);
 			break;
 		case "streak":
