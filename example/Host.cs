@@ -84,8 +84,13 @@ public static class Host {
 		sources[(int)AudioType.BGM].Play ();
 	}
 
+	//a serialized or private field of a script
+	static FieldInfo Field (object target, string name) {
+		return target.GetType ().GetField (name, BindingFlags.Instance | BindingFlags.NonPublic);
+	}
+
 	static void Set (object target, string field, object value) {
-		target.GetType ().GetField (field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue (target, value);
+		Field (target, field).SetValue (target, value);
 	}
 
 	static void Camera (bool on) {
@@ -136,7 +141,7 @@ public static class Host {
 
 	static string Screen () {
 		string shown = string.Join (",", panels.Where (panel => panel.activeSelf).Select (panel => panel.name));
-		bool ball = (GameObject)spawner.GetType ().GetField ("currentBall", BindingFlags.Instance | BindingFlags.NonPublic).GetValue (spawner) != null;
+		bool ball = (GameObject)Field (spawner, "currentBall").GetValue (spawner) != null;
 		string audio = string.Join (",", sources.Select ((source, type) => (AudioType)type + ":" + (source.isPlaying ? "playing" : source.paused ? "paused" : "stopped")));
 		return string.Format (CultureInfo.InvariantCulture, "state={0} panels={1} countdown={2} streak={3} time={4} ball={5} timescale={6} audio={7}{8}",
 			ui.currentState, shown, countdown.text, streak.text, Math.Ceiling (timer.GetCurrentTime ()), ball ? "yes" : "no", Time.timeScale, audio, quit ? " quit" : "");
