@@ -5,7 +5,7 @@ using Facebook.Unity;
 namespace Garneto {
 	public class FacebookLogin : MonoBehaviour {
 
-		void Awake () {
+		void OnEnable () {
 			S88Signals.FACEBOOK_LOGIN_REQUESTED.AddListener (OnLoginRequested);
 		}
 

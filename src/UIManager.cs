@@ -123,9 +123,8 @@ public class UIManager : MonoBehaviour {
     }
 
 	//signal is for when facebook login fails, it directs it to the internet connection panel
-	void Awake(){
-		// Listeners are added in Awake and removed in OnDisable. After a disable and re-enable,
-		// the listener is not added again.
+	void OnEnable(){
+		// Listeners are added in OnEnable and removed in OnDisable, so a re-enable adds it again.
 		Garneto.S88Signals.ON_FACEBOOK_LOGIN_FAILED.AddListener (OnFacebookLoginFailed);
 	}
 
@@ -190,8 +189,8 @@ public class UIManager : MonoBehaviour {
 
 		AudioManager.instance.UnPauseAudio (AudioType.BGM);
 
-		if (panel != ScreenStates.TooClose ||
-			panel != 0 ||
+		if (panel != ScreenStates.TooClose &&
+			panel != 0 &&
 			panel != ScreenStates.Result) {
 			BallChanger.instance.HideParticleEffects ();
 		}
@@ -336,14 +335,15 @@ public class UIManager : MonoBehaviour {
 	public void StreakMessage(string msg)
 	{
 		StreakLabel.text = msg;
-		StartCoroutine(FadeStreakMessage());
+		StopCoroutine("FadeStreakMessage");
+		StartCoroutine("FadeStreakMessage");
 	}
 
 	IEnumerator FadeStreakMessage ()
 	{
 		// The label fades over 1 second and then its text is cleared. Alpha is set back to 1
 		// almost at once, so the next message appears fully opaque. A new message within that
-		// second is still cleared by the earlier coroutine.
+		// second stops the earlier coroutine, so only its own fade clears it.
 		StreakLabel.CrossFadeAlpha (0, 1f, false);
 		yield return new WaitForSeconds(1f);
 		StreakLabel.text = string.Empty;
@@ -440,8 +440,8 @@ public class UIManager : MonoBehaviour {
 	}
 	/// <summary>
 	/// Cancel closes the exit modal and returns to a state that fits the tracking and round status.
-	/// A running round goes to OutOfBounds, and after tracking returns, OnTargetDetected moves it
-	/// back to Game.
+	/// A running round goes back to Game while tracked; otherwise to OutOfBounds, and after
+	/// tracking returns, OnTargetDetected moves it back to Game.
 	/// </summary>
 	public void OnClickCancel() {
 		Time.timeScale = 1f;
@@ -452,7 +452,7 @@ public class UIManager : MonoBehaviour {
 				TogglePanel (prevState);
 			}
 			else if (onGameStart) {
-				TogglePanel (ScreenStates.OutOfBounds);
+				TogglePanel (ScreenStates.Game);
 			}
 			else {
 				TogglePanel (ScreenStates.Start);

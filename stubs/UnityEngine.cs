@@ -56,6 +56,7 @@ namespace UnityEngine {
 			T component = new T { gameObject = this };
 			components.Add (component);
 			component.Call ("Awake");
+			component.Call ("OnEnable");
 			return component;
 		}
 	}

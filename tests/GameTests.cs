@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -63,7 +64,11 @@ public class GameTests {
 		Assert.StartsWith ("state=TooClose ", Run ("wait 2.5", "found", "distance 0.2", "wait 0.1"));
 		Assert.StartsWith ("state=Start ", Run ("distance 1", "wait 0.1"));
 		Run (Round);
+		//too close keeps the ball's effects
+		GameObject effect = ((GameObject[])typeof (BallChanger).GetField ("particleEffects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue (BallChanger.instance))[0];
+		effect.SetActive (true);
 		Assert.Contains ("ball=no", Run ("distance 0.2", "wait 0.1"));
+		Assert.True (effect.activeSelf);
 		Assert.Contains ("state=Game panels=InfoPanel countdown=1 streak= time=60 ball=yes", Run ("distance 1", "wait 0.1"));
 	}
 
@@ -111,8 +116,8 @@ public class GameTests {
 		Assert.StartsWith ("state=Start ", Run ("wait 3.2"));
 		Run ("click Start", "wait 3.2");
 		Assert.Contains ("state=Exit panels=InfoPanel,ExitModal countdown=1 streak= time=60 ball=no timescale=0", Run ("press escape"));
-		Assert.Contains ("state=OutOfBounds panels=InfoPanel,HeaderScan countdown=1 streak= time=60 ball=no timescale=1", Run ("press escape"));
-		Assert.StartsWith ("state=Result panels=InfoPanel,ResultsPanel ", Run ("found", "wait 60", "click Quit", "click Cancel"));
+		Assert.Contains ("state=Game panels=InfoPanel countdown=1 streak= time=60 ball=yes timescale=1", Run ("press escape"));
+		Assert.StartsWith ("state=Result panels=InfoPanel,ResultsPanel ", Run ("wait 60", "click Quit", "click Cancel"));
 	}
 
 	[Fact]
