@@ -85,7 +85,7 @@ public static class Host {
 	}
 
 	//a serialized or private field of a script
-	static FieldInfo Field (object target, string name) {
+	public static FieldInfo Field (object target, string name) {
 		return target.GetType ().GetField (name, BindingFlags.Instance | BindingFlags.NonPublic);
 	}
 

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -65,7 +64,7 @@ public class GameTests {
 		Assert.StartsWith ("state=Start ", Run ("distance 1", "wait 0.1"));
 		Run (Round);
 		//too close keeps the ball's effects
-		GameObject effect = ((GameObject[])typeof (BallChanger).GetField ("particleEffects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue (BallChanger.instance))[0];
+		GameObject effect = ((GameObject[])Host.Field (BallChanger.instance, "particleEffects").GetValue (BallChanger.instance))[0];
 		effect.SetActive (true);
 		Assert.Contains ("ball=no", Run ("distance 0.2", "wait 0.1"));
 		Assert.True (effect.activeSelf);
