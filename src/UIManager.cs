@@ -190,7 +190,7 @@ public class UIManager : MonoBehaviour {
 		AudioManager.instance.UnPauseAudio (AudioType.BGM);
 
 		if (panel != ScreenStates.TooClose &&
-			panel != 0 &&
+			panel != ScreenStates.Scan &&
 			panel != ScreenStates.Result) {
 			BallChanger.instance.HideParticleEffects ();
 		}
